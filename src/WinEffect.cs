@@ -1,0 +1,50 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class WinEffect : MonoBehaviour
+{
+    public float time_camera;
+    public float life_time;
+    public float time_internal;
+    public GameObject main_camera;
+    public Transform to_transform;
+    public SpriteRenderer to_sprie_renderer;
+    Vector3 position_internal;
+    // Start is called before the first frame update
+    void Start()
+    {
+        // The fade step per frame comes from the first frame's deltaTime. For example, life_time 2
+        // at 0.02 s gives 0.01 alpha per frame.
+        time_internal = 1 / life_time * Time.deltaTime;
+        // This velocity covers the gap to to_transform in time_camera seconds, and z is zeroed so
+        // the camera keeps its depth.
+        position_internal = (to_transform.position - main_camera.transform.position) / time_camera;
+        position_internal.z = 0;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (time_camera > 0)
+        {
+            time_camera -= Time.deltaTime;
+            // The orthographic size shrinks by one unit per second of zoom.
+            main_camera.GetComponent<Camera>().orthographicSize -= Time.deltaTime;
+            main_camera.transform.position += position_internal * Time.deltaTime;
+        }
+        else
+        {
+            if(life_time > 0)
+            {
+                life_time -= Time.deltaTime;
+                to_sprie_renderer.color -= new Color(0, 0, 0, time_internal);
+                to_transform.localScale -= new Vector3(time_internal * 0.5f, time_internal * 0.5f, time_internal * 0.5f);
+
+            }
+            else
+            {
+                SceneManager.LoadScene("Main");
+            }
+        }
+    }
+}
