@@ -22,6 +22,12 @@ public class TOSelect : MonoBehaviour
     public int scene_id;
     public GameObject start_effect;
     public Transform camera_transform;
+    void Start()
+    {
+        if (!RoleMgr.Instance.init)
+            RoleMgr.Instance.Init();
+    }
+
     void Update()
     {
         if (start)
