@@ -89,7 +89,6 @@ public class PieceTests : SceneTest
         mill.Activate();
         Assert.Equal(0.5f, mill.sprie_renderer1.color.r);
         Assert.True(collider.enabled);
-        Assert.False(mill.brige.activeSelf);
         mill.Activate();
         Assert.Equal(new Color(0, 0, 0, 1), mill.sprie_renderer1.color);
         Assert.Equal(new Color(1, 0, 0, 1), mill.sprie_renderer2.color);

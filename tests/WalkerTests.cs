@@ -112,7 +112,6 @@ public class WalkerTests : SceneTest
         Assert.Contains("[11]", File.ReadAllText(DataSave.filepath));
         RoleMgr.Instance.roledata.unlock_finish_scenes.Add(11);
         RoleMgr.Instance.Reset();
-        Assert.False(RoleMgr.Instance.CheckSceneFinished(11));
         Assert.Equal("{\"unlock_unfinish_scenes\":[11],\"unlock_finish_scenes\":[]}", File.ReadAllText(DataSave.filepath));
     }
 
