@@ -183,7 +183,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string persistentDataPath => Directory.GetCurrentDirectory();
+        public static string persistentDataPath { get; set; } = Directory.GetCurrentDirectory();
         public static void Quit() => Host.quit = true;
     }
 
