@@ -11,7 +11,6 @@ Windmill windmill = null;
 VoiceJump voice = null;
 LifeActive life_active = null;
 LifeDestory life_destory = null;
-ParticleSorting sorting = null;
 Renderer sorted = null;
 
 GameObject Make(float x, float y, bool active = true)
@@ -71,7 +70,7 @@ Host.scenes["Main"] = () =>
     life_destory = Add<LifeDestory>(4, 4);
     life_destory.life = 1;
     sorted = Add<SpriteRenderer>(5, 4);
-    sorting = sorted.gameObject.AddComponent<ParticleSorting>();
+    ParticleSorting sorting = sorted.gameObject.AddComponent<ParticleSorting>();
     sorting.layerName = "Effect";
     sorting.order = 5;
 };
