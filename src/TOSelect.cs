@@ -82,7 +82,7 @@ public class TOSelect : MonoBehaviour
         temp_v.x = (float)System.Math.Round(temp_v.x / 0.2f) * 0.2f;
         temp_v.y = (float)System.Math.Round(temp_v.y / 0.2f) * 0.2f;
         transform.position = temp_v;
-        transform.localRotation = new Quaternion(0, 0, 0, 0);
+        transform.localRotation = Quaternion.identity;
     }
 
     /// <summary>

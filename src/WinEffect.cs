@@ -13,9 +13,8 @@ public class WinEffect : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // The fade step per frame comes from the first frame's deltaTime. For example, life_time 2
-        // at 0.02 s gives 0.01 alpha per frame.
-        time_internal = 1 / life_time * Time.deltaTime;
+        // The fade rate per second. For example, life_time 2 gives 0.5 alpha per second.
+        time_internal = 1 / life_time;
         // This velocity covers the gap to to_transform in time_camera seconds, and z is zeroed so
         // the camera keeps its depth.
         position_internal = (to_transform.position - main_camera.transform.position) / time_camera;
@@ -36,9 +35,10 @@ public class WinEffect : MonoBehaviour
         {
             if(life_time > 0)
             {
+                float step = time_internal * System.Math.Min(Time.deltaTime, life_time);
                 life_time -= Time.deltaTime;
-                to_sprie_renderer.color -= new Color(0, 0, 0, time_internal);
-                to_transform.localScale -= new Vector3(time_internal * 0.5f, time_internal * 0.5f, time_internal * 0.5f);
+                to_sprie_renderer.color -= new Color(0, 0, 0, step);
+                to_transform.localScale -= new Vector3(step * 0.5f, step * 0.5f, step * 0.5f);
 
             }
             else

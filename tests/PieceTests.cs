@@ -59,8 +59,9 @@ public class PieceTests : SceneTest
         effect.main_camera = camera.gameObject;
         effect.to_transform = to.transform;
         effect.to_sprie_renderer = to;
-        for (int i = 0; i < 4; i++)
-            Host.Frame(0.25f);
+        Host.Frame(0.5f);
+        Host.Frame(0.25f);
+        Host.Frame(0.25f);
         Assert.Equal(new Vector3(1, 1, -10), camera.transform.position);
         Assert.Equal(4, camera.orthographicSize);
         for (int i = 0; i < 4; i++)

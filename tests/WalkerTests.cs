@@ -101,6 +101,7 @@ public class WalkerTests : SceneTest
         Host.Frame(0.1f);
         Assert.Equal(0.2f, walker.transform.position.x, 5);
         Assert.Equal(0.2f, walker.transform.position.y, 5);
+        Assert.Equal(Quaternion.identity, walker.transform.localRotation);
     }
 
     [Fact]

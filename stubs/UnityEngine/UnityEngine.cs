@@ -32,6 +32,7 @@ namespace UnityEngine
     {
         public float x, y, z, w;
         public Quaternion(float x, float y, float z, float w) => (this.x, this.y, this.z, this.w) = (x, y, z, w);
+        public static Quaternion identity => new Quaternion(0, 0, 0, 1);
     }
 
     public struct Color
@@ -94,7 +95,7 @@ namespace UnityEngine
     {
         public Transform parent;
         public Vector3 localPosition;
-        public Quaternion localRotation = new Quaternion(0, 0, 0, 1);
+        public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = new Vector3(1, 1, 1);
         /// Degrees turned about each axis by Rotate.
         public Vector3 eulerAngles;
