@@ -77,11 +77,11 @@ public class TOSelect : MonoBehaviour
         // This is checked again after moving, so snapping waits until the character has landed.
         if (bottom_check.CheckDangling())
             return;
-        Vector3 temp_v = transform.position;
+        Vector3 position = transform.position;
         // Snaps to a 0.2 grid. For example, x = 1.13 gives round(5.65) = 6, which becomes 1.2.
-        temp_v.x = (float)System.Math.Round(temp_v.x / 0.2f) * 0.2f;
-        temp_v.y = (float)System.Math.Round(temp_v.y / 0.2f) * 0.2f;
-        transform.position = temp_v;
+        position.x = (float)System.Math.Round(position.x / 0.2f) * 0.2f;
+        position.y = (float)System.Math.Round(position.y / 0.2f) * 0.2f;
+        transform.position = position;
         transform.localRotation = Quaternion.identity;
     }
 
@@ -106,10 +106,10 @@ public class TOSelect : MonoBehaviour
                 transform.position += new Vector3(speed_move, 0, 0);
         }
         move_audio.Play();
-        Vector3 temp_v = transform.position;
-        temp_v.x = (float)System.Math.Round(temp_v.x / 0.2f) * 0.2f;
-        temp_v.y = (float)System.Math.Round(temp_v.y / 0.2f) * 0.2f;
-        transform.position = temp_v;
+        Vector3 position = transform.position;
+        position.x = (float)System.Math.Round(position.x / 0.2f) * 0.2f;
+        position.y = (float)System.Math.Round(position.y / 0.2f) * 0.2f;
+        transform.position = position;
     }
 
     public void MoveLeft()
@@ -129,10 +129,10 @@ public class TOSelect : MonoBehaviour
                 transform.position -= new Vector3(speed_move, 0, 0);
         }
         move_audio.Play();
-        Vector3 temp_v = transform.position;
-        temp_v.x = (float)System.Math.Round(temp_v.x / 0.2f) * 0.2f;
-        temp_v.y = (float)System.Math.Round(temp_v.y / 0.2f) * 0.2f;
-        transform.position = temp_v;
+        Vector3 position = transform.position;
+        position.x = (float)System.Math.Round(position.x / 0.2f) * 0.2f;
+        position.y = (float)System.Math.Round(position.y / 0.2f) * 0.2f;
+        transform.position = position;
     }
 
 
