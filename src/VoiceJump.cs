@@ -3,7 +3,7 @@ using UnityEngine;
 public class VoiceJump : MonoBehaviour
 {
     public AudioSource audiosource;
-    private float temp_time;
+    private float time_to_play;
     public float restart_time;
     // Start is called before the first frame update
     void Start()
@@ -14,13 +14,13 @@ public class VoiceJump : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // temp_time starts at zero, so the sound plays on the first frame and then every
+        // time_to_play starts at zero, so the sound plays on the first frame and then every
         // restart_time seconds.
-        temp_time -= Time.deltaTime;
-        if (temp_time <= 0)
+        time_to_play -= Time.deltaTime;
+        if (time_to_play <= 0)
         {
             audiosource.Play();
-            temp_time = restart_time;
+            time_to_play = restart_time;
         }
 
     }
