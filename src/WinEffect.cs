@@ -9,7 +9,7 @@ public class WinEffect : MonoBehaviour
     public GameObject main_camera;
     public Transform to_transform;
     public SpriteRenderer to_sprie_renderer;
-    Vector3 position_internal;
+    Vector3 camera_velocity;
     // Start is called before the first frame update
     void Start()
     {
@@ -17,8 +17,8 @@ public class WinEffect : MonoBehaviour
         time_internal = 1 / life_time;
         // This velocity covers the gap to to_transform in time_camera seconds, and z is zeroed so
         // the camera keeps its depth.
-        position_internal = (to_transform.position - main_camera.transform.position) / time_camera;
-        position_internal.z = 0;
+        camera_velocity = (to_transform.position - main_camera.transform.position) / time_camera;
+        camera_velocity.z = 0;
     }
 
     // Update is called once per frame
@@ -29,7 +29,7 @@ public class WinEffect : MonoBehaviour
             time_camera -= Time.deltaTime;
             // The orthographic size shrinks by one unit per second of zoom.
             main_camera.GetComponent<Camera>().orthographicSize -= Time.deltaTime;
-            main_camera.transform.position += position_internal * Time.deltaTime;
+            main_camera.transform.position += camera_velocity * Time.deltaTime;
         }
         else
         {
