@@ -7,8 +7,8 @@ public class Mill : MonoBehaviour
     public Color color2;
     public SpriteRenderer sprie_renderer1;
     public SpriteRenderer sprie_renderer2;
-    private Color speed1;
-    private Color speed2;
+    private Color color_step1;
+    private Color color_step2;
     public GameObject effect1;
     public GameObject effect2;
     public GameObject brige;
@@ -17,8 +17,8 @@ public class Mill : MonoBehaviour
     {
         // Per-stone colour step. After need_lightstone_num calls to Activate, each renderer
         // reaches color1 or color2.
-        speed1 = (sprie_renderer1.color - color1) / need_lightstone_num;
-        speed2 = (sprie_renderer2.color - color2) / need_lightstone_num;
+        color_step1 = (sprie_renderer1.color - color1) / need_lightstone_num;
+        color_step2 = (sprie_renderer2.color - color2) / need_lightstone_num;
     }
 
     // Update is called once per frame
@@ -30,8 +30,8 @@ public class Mill : MonoBehaviour
     public void Activate()
     {
         need_lightstone_num--;
-        sprie_renderer1.color -= speed1;
-        sprie_renderer2.color -= speed2;
+        sprie_renderer1.color -= color_step1;
+        sprie_renderer2.color -= color_step2;
         // At zero the collider is disabled so the mill stops blocking, and the bridge and effects
         // appear.
         if(need_lightstone_num <= 0)
