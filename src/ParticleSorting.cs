@@ -8,8 +8,7 @@ public class ParticleSorting : MonoBehaviour
     void Start()
     {
         // Applies layerName and order to this object's Renderer so it draws in that sorting slot.
-        Component[] list = this.GetComponents(typeof(Component));
-        foreach (Component c in list)
+        foreach (Component c in GetComponents(typeof(Component)))
         {
             c.GetComponent<Renderer>().sortingLayerName = layerName;
             c.GetComponent<Renderer>().sortingOrder = order;

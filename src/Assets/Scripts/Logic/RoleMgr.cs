@@ -47,10 +47,10 @@ namespace Assets.Scripts.Logic
             }
             else
             {
-                FileInfo t = new FileInfo(filepath);
-                if (!t.Exists)
+                FileInfo file = new FileInfo(filepath);
+                if (!file.Exists)
                 {
-                    StreamWriter sw = t.CreateText();
+                    StreamWriter sw = file.CreateText();
                     sw.Close();
                     sw.Dispose();
                 }
